@@ -2,8 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Excel = Microsoft.Office.Interop.Excel;
-using QuabeZoWinCore;
-using CoreTable = QuabeZoWinCore.Table;
+using StatFiWinCore;
+using CoreTable = StatFiWinCore.Table;
+using QuabeZoCoreSeriesClassExtended = StatFiWinCore.StatFiCoreSeriesClassExtended;
 
 namespace SolsaVel
 {

@@ -18,6 +18,16 @@ namespace SolsaVel
         private RibbonMenu _subMenuRecent;
         private RibbonMenu _subMenuFavorite;
 
+        public Ribbon()
+            : base(Globals.Factory.GetRibbonFactory())
+        {
+            InitializeComponent();
+            RibbonMainTab.mainTab = mainTab;
+            RibbonMainTab.ctrlsMain = new Dictionary<RibbonControl, Tuple<string, UIElement>>();
+            RibbonMainTab.ctrlsExtra = new Dictionary<RibbonControl, Tuple<string, int>>();
+            BuildExtraRibbonRecent(MainMenu.Read(new UIReader.Model.RibbonMainMenuElement(Factory)));
+        }
+
         private void Application_OnUpdateRecentNeeded(object senderM, EventArgsBool isFavorite)
         {
             // The tab is cleared when the ribbon closes, so updates arriving after that are

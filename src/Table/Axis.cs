@@ -1,4 +1,4 @@
-using CoreTable = QuabeZoWinCore.Table;
+using CoreTable = StatFiWinCore.Table;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace SolsaVel.Table

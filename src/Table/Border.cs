@@ -6,7 +6,7 @@ namespace SolsaVel.Table
     /// <summary>
     /// Applies a core side-border style to one Excel border.
     /// </summary>
-    public class Border : QuabeZoWinCore.Table.IBorder
+    public class Border : StatFiWinCore.Table.IBorder
     {
         private readonly _Excel.Border _border;
 

@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
-using QuabeZoWinCore;
-using QuabeZoWinCore.Table;
+using StatFiWinCore;
+using StatFiWinCore.Table;
+using QuabeZoCoreSeriesClassExtended = StatFiWinCore.StatFiCoreSeriesClassExtended;
 namespace SolsaVel.Table
 {
     /// <summary>

@@ -3,8 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Core_Global_SheetTypes;
-using QuabeZoWinCore;
-using QuabeZoWinCore.Table;
+using StatFiWinCore;
+using StatFiWinCore.Table;
 using Microsoft.Office.Interop.Excel;
 
 namespace SolsaVel.Table
@@ -18,7 +18,7 @@ namespace SolsaVel.Table
         IRange _cells;
         IRange _rows;
         IRange _columns;
-        QuabeZoWinCore.Table.Worksheet _worksheet;
+        StatFiWinCore.Table.Worksheet _worksheet;
 
         public IRange this[string reference]
         {
@@ -144,7 +144,7 @@ namespace SolsaVel.Table
             set { Range.Value2 = value; }
         }
 
-        public QuabeZoWinCore.Table.Worksheet Worksheet
+        public StatFiWinCore.Table.Worksheet Worksheet
         {
             get { return _worksheet ?? (_worksheet = new ExcelWorksheet(Range.Worksheet)); }
         }
@@ -166,9 +166,7 @@ namespace SolsaVel.Table
 
         public IItem GetItem(int row, int col)
         {
-            // Excel's Cells takes row first, yet this passes col then row, so GetItem(2, 5) reads
-            // Cells[5, 2].
-            return new Item(Range.Cells[col, row]);    
+            return new Item(Range.Cells[row, col]);    
         }
 
         public void AutoFit()

@@ -1,4 +1,4 @@
-using QuabeZoWinCore.Table;
+using StatFiWinCore.Table;
 
 namespace SolsaVel.Table
 {

@@ -1,5 +1,5 @@
 using System;
-using QuabeZoWinCore.Table;
+using StatFiWinCore.Table;
 
 namespace SolsaVel.Table
 {
