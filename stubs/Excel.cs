@@ -323,7 +323,7 @@ namespace Microsoft.Office.Interop.Excel
                             break;
                     }
                     return Cell(r, c);
-                }, null);
+                });
             }
         }
 
@@ -345,7 +345,7 @@ namespace Microsoft.Office.Interop.Excel
                     edge == XlBordersIndex.xlEdgeTop ? new Range(_sheet, _r1, _c1, _r1, _c2)
                     : edge == XlBordersIndex.xlEdgeBottom ? new Range(_sheet, _r2, _c1, _r2, _c2)
                     : edge == XlBordersIndex.xlEdgeLeft ? new Range(_sheet, _r1, _c1, _r2, _c1)
-                    : new Range(_sheet, _r1, _c2, _r2, _c2), "Border." + edge + "."), null);
+                    : new Range(_sheet, _r1, _c2, _r2, _c2), "Border." + edge + "."));
             }
         }
 
@@ -491,18 +491,15 @@ namespace Microsoft.Office.Interop.Excel
     public class Indexed<TKey, TValue>
     {
         private readonly Func<TKey, TValue> _get;
-        private readonly Action<TKey, TValue> _set;
 
-        public Indexed(Func<TKey, TValue> get, Action<TKey, TValue> set)
+        public Indexed(Func<TKey, TValue> get)
         {
             _get = get;
-            _set = set;
         }
 
         public TValue this[TKey key]
         {
             get { return _get(key); }
-            set { _set(key, value); }
         }
     }
 

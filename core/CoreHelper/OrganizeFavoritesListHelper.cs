@@ -13,8 +13,8 @@ namespace StatFiWinCore.CoreHelper
         public static void OrganizeFavorites()
         {
             var storage = RecentDataStorage.Instance;
-            var favorites = new ListBox { Width = 320, Height = 120 };
-            var recent = new ListBox { Width = 320, Height = 120 };
+            var favorites = new ListBox { Width = 320, Height = 120, FormattingEnabled = true };
+            var recent = new ListBox { Width = 320, Height = 120, FormattingEnabled = true };
             var name = new TextBox { Width = 320 };
             favorites.Items.AddRange(storage.FavoritesList.Select(f => (object)new RecentData { Name = f.Name, SheetName = f.SheetName, Address = f.Address }).ToArray());
             recent.Items.AddRange(storage.RecentList.Cast<object>().ToArray());

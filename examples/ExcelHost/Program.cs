@@ -33,7 +33,15 @@ namespace ExcelHost
                     if (button == null)
                         Console.WriteLine("no button " + line.Substring(6));
                     else
-                        button.PerformClick();
+                        try
+                        {
+                            button.PerformClick();
+                        }
+                        catch (Exception e)
+                        {
+                            // Excel reports an add-in's failure and goes on.
+                            Console.WriteLine("error: " + e.Message);
+                        }
                 }
                 else if (line == "sheet")
                 {
