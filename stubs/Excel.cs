@@ -32,7 +32,7 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    public class Workbooks : IEnumerable
+    public class Workbooks
     {
         private readonly Application _app;
         private readonly List<Workbook> _books = new List<Workbook>();
@@ -42,8 +42,6 @@ namespace Microsoft.Office.Interop.Excel
             _app = app;
         }
 
-        public int Count { get { return _books.Count; } }
-
         /// <summary>A new workbook holds one sheet, "Sheet1", and becomes the active one.</summary>
         public Workbook Add(object template = null)
         {
@@ -51,11 +49,6 @@ namespace Microsoft.Office.Interop.Excel
             _books.Add(book);
             book.Activate();
             return book;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return _books.GetEnumerator();
         }
     }
 
@@ -264,7 +257,6 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public Worksheet Worksheet { get { return (Worksheet)_sheet; } }
-        public Application Application { get { return _sheet.Application; } }
         public int Row { get { return _r1; } }
         public int Column { get { return _c1; } }
 
