@@ -105,16 +105,7 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>A sheet by its 1-based position or by its name; an unknown name throws as Excel does.</summary>
         public dynamic this[object index]
         {
-            get
-            {
-                var name = index as string;
-                if (name == null)
-                    return List[Convert.ToInt32(index) - 1];
-                var sheet = List.FirstOrDefault(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase));
-                if (sheet == null)
-                    throw new COMException("Invalid index.", unchecked((int)0x8002000B));
-                return sheet;
-            }
+            get { return Styles.ItemOf(List, index, s => s.Name, StringComparison.OrdinalIgnoreCase); }
         }
 
         /// <summary>Adds a sheet after After (or before Before, or before the active sheet) and activates it.</summary>
@@ -583,16 +574,18 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>A style by its 1-based position or by its name; an unknown name throws as Excel does.</summary>
         public Style this[object Index]
         {
-            get
-            {
-                var name = Index as string;
-                if (name == null)
-                    return _styles[Convert.ToInt32(Index) - 1];
-                var style = _styles.FirstOrDefault(s => s.Name == name);
-                if (style == null)
-                    throw new COMException("Invalid index.", unchecked((int)0x8002000B));
-                return style;
-            }
+            get { return ItemOf(_styles, Index, s => s.Name, StringComparison.Ordinal); }
+        }
+
+        /// <summary>An item of an Excel collection by its 1-based position or by its name; an unknown name throws as Excel does.</summary>
+        internal static T ItemOf<T>(List<T> list, object index, Func<T, string> name, StringComparison comparison) where T : class
+        {
+            if (!(index is string))
+                return list[Convert.ToInt32(index) - 1];
+            var item = list.FirstOrDefault(i => string.Equals(name(i), (string)index, comparison));
+            if (item == null)
+                throw new COMException("Invalid index.", unchecked((int)0x8002000B));
+            return item;
         }
 
         public Style Add(string Name, object BasedOn = null)
