@@ -36,7 +36,7 @@ namespace SolsaVel
             Tuple.Create(QuabeZoCoreSeriesClassExtended.LinesNoMarkers, Excel.XlChartType.xlXYScatterLines),
             Tuple.Create(QuabeZoCoreSeriesClassExtended.LinesNoMarkers, Excel.XlChartType.xlLine),
             Tuple.Create(QuabeZoCoreSeriesClassExtended.Points, Excel.XlChartType.xlXYScatter),
-            Tuple.Create(QuabeZoCoreSeriesClassExtended.SmoothLines, Excel.XlChartType.xlXYScatterLinesNoMarkers),
+            Tuple.Create(QuabeZoCoreSeriesClassExtended.LinesNoMarkers, Excel.XlChartType.xlXYScatterLinesNoMarkers),
             Tuple.Create(QuabeZoCoreSeriesClassExtended.SmoothLines, Excel.XlChartType.xlXYScatterSmooth),
             Tuple.Create(QuabeZoCoreSeriesClassExtended.SmoothLines, Excel.XlChartType.xlXYScatterSmoothNoMarkers),
             Tuple.Create(QuabeZoCoreSeriesClassExtended.Stairs, Excel.XlChartType.xlXYScatterLines),

@@ -256,6 +256,8 @@ namespace Microsoft.Office.Interop.Excel
             get { return _countBy == 'r' ? _r2 - _r1 + 1 : _countBy == 'k' ? _c2 - _c1 + 1 : (_r2 - _r1 + 1) * (_c2 - _c1 + 1); }
         }
 
+        public long CountLarge { get { return (long)(_r2 - _r1 + 1) * (_c2 - _c1 + 1); } }
+
         public Range Cells { get { return new Range(_sheet, _r1, _c1, _r2, _c2); } }
         public Range Rows { get { return new Range(_sheet, _r1, _c1, _r2, _c2, 'r'); } }
         public Range Columns { get { return new Range(_sheet, _r1, _c1, _r2, _c2, 'k'); } }

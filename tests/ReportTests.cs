@@ -111,6 +111,8 @@ namespace Tests
             Assert.Equal(Excel.XlChartType.xlXYScatterLines, Helper.GetChart(StatFiCoreSeriesClassExtended.Stairs));
             Assert.Equal(StatFiCoreSeriesClassExtended.LinesNoMarkers, Helper.GetExtendedSeries(Excel.XlChartType.xlXYScatterLines));
             Assert.Equal(StatFiCoreSeriesClassExtended.SmoothLines, Helper.GetExtendedSeries(Excel.XlChartType.xlXYScatterSmooth));
+            Assert.Equal(Excel.XlChartType.xlXYScatterSmooth, Helper.GetChart(StatFiCoreSeriesClassExtended.SmoothLines));
+            Assert.Equal(StatFiCoreSeriesClassExtended.LinesNoMarkers, Helper.GetExtendedSeries(Excel.XlChartType.xlXYScatterLinesNoMarkers));
             Assert.Equal(StatFiCoreSeriesClassExtended.None, Helper.GetExtendedSeries((Excel.XlChartType)999));
             Assert.Throws<KeyNotFoundException>(() => Helper.GetChart(StatFiCoreSeriesClassExtended.None));
             Assert.Equal(Excel.XlAxisGroup.xlSecondary, Helper.GetGroup(AxisGroup.Secondary));

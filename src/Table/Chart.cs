@@ -85,9 +85,8 @@ namespace SolsaVel.Table
             {
                 return axis;
             }
-            // Only Category maps to 1; every other AxisType, including Series, falls through to 2,
-            // so a third axis kind needs its own branch here.
-            var xlAxisType = (Microsoft.Office.Interop.Excel.XlAxisType) ((int)type == (int)AxisType.Category ? 1 : 2);
+            // Category maps to 1, Series to 3 and Value to 2.
+            var xlAxisType = (Microsoft.Office.Interop.Excel.XlAxisType) ((int)type == (int)AxisType.Category ? 1 : (int)type == (int)AxisType.Series ? 3 : 2);
             var xlAxisGroup = (Microsoft.Office.Interop.Excel.XlAxisGroup) ((int)group == (int)AxisGroup.Primary ? 1 : 2);
             // The axis must be switched on before Axes() is called, otherwise Excel may have no
             // axis object to return for this type and group.

@@ -161,7 +161,7 @@ namespace SolsaVel.Table
 
         public long CellsCount
         {
-            get { return Range.Cells.Count; }
+            get { return Range.Cells.CountLarge; }
         }
 
         public IItem GetItem(int row, int col)
