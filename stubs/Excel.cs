@@ -251,12 +251,12 @@ namespace Microsoft.Office.Interop.Excel
         public int Row { get { return _r1; } }
         public int Column { get { return _c1; } }
 
-        public int Count
-        {
-            get { return _countBy == 'r' ? _r2 - _r1 + 1 : _countBy == 'k' ? _c2 - _c1 + 1 : (_r2 - _r1 + 1) * (_c2 - _c1 + 1); }
-        }
+        public int Count { get { return (int)CountLarge; } }
 
-        public long CountLarge { get { return (long)(_r2 - _r1 + 1) * (_c2 - _c1 + 1); } }
+        public long CountLarge
+        {
+            get { return _countBy == 'r' ? _r2 - _r1 + 1 : _countBy == 'k' ? _c2 - _c1 + 1 : (long)(_r2 - _r1 + 1) * (_c2 - _c1 + 1); }
+        }
 
         public Range Cells { get { return new Range(_sheet, _r1, _c1, _r2, _c2); } }
         public Range Rows { get { return new Range(_sheet, _r1, _c1, _r2, _c2, 'r'); } }
