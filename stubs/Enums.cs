@@ -5,7 +5,7 @@ namespace Microsoft.Office.Interop.Excel
 {
     public enum XlAxisGroup { xlPrimary = 1, xlSecondary = 2 }
 
-    public enum XlAxisType { }
+    public enum XlAxisType { xlCategory = 1, xlValue = 2, xlSeriesAxis = 3 }
 
     public enum XlChartType
     {

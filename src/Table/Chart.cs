@@ -80,14 +80,15 @@ namespace SolsaVel.Table
             AbstractAxis axis;
             // Wrappers are cached per type and group pair so repeated calls return the same Axis
             // instance and any state it holds is kept.
-            var key = Tuple.Create(type, @group);
+            var key = Tuple.Create(type, group);
             if (_axes.TryGetValue(key, out axis))
             {
                 return axis;
             }
-            // Category maps to 1, Series to 3 and Value to 2.
-            var xlAxisType = (Microsoft.Office.Interop.Excel.XlAxisType) ((int)type == (int)AxisType.Category ? 1 : (int)type == (int)AxisType.Series ? 3 : 2);
-            var xlAxisGroup = (Microsoft.Office.Interop.Excel.XlAxisGroup) ((int)group == (int)AxisGroup.Primary ? 1 : 2);
+            // Any type other than Category and Series is the value axis, any group other than
+            // Primary the secondary one.
+            var xlAxisType = type == AxisType.Category ? Microsoft.Office.Interop.Excel.XlAxisType.xlCategory : type == AxisType.Series ? Microsoft.Office.Interop.Excel.XlAxisType.xlSeriesAxis : Microsoft.Office.Interop.Excel.XlAxisType.xlValue;
+            var xlAxisGroup = group == AxisGroup.Primary ? Microsoft.Office.Interop.Excel.XlAxisGroup.xlPrimary : Microsoft.Office.Interop.Excel.XlAxisGroup.xlSecondary;
             // The axis must be switched on before Axes() is called, otherwise Excel may have no
             // axis object to return for this type and group.
             _chart.Chart.HasAxis[xlAxisType, xlAxisGroup] = true;
