@@ -1,5 +1,5 @@
 using Core_Global_SheetTypes;
-using _Excel = Microsoft.Office.Interop.Excel;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace SolsaVel.Table
 {
@@ -8,7 +8,7 @@ namespace SolsaVel.Table
     /// </summary>
     public class Border : StatFiWinCore.Table.IBorder
     {
-        private readonly _Excel.Border _border;
+        private readonly Excel.Border _border;
 
         public TXLSideBorder Style
         {
@@ -25,22 +25,22 @@ namespace SolsaVel.Table
                     // Each core line kind maps one step lighter in Excel weights: Double becomes
                     // xlThick, Thin becomes xlHairline.
                     case TXLSideLine.xlSideLineDouble:
-                        _border.Weight = _Excel.XlBorderWeight.xlThick;
+                        _border.Weight = Excel.XlBorderWeight.xlThick;
                         break;
                     case TXLSideLine.xlSideLineHeavy:
-                        _border.Weight = _Excel.XlBorderWeight.xlMedium;
+                        _border.Weight = Excel.XlBorderWeight.xlMedium;
                         break;
                     case TXLSideLine.xlSideLineNormal:
-                        _border.Weight = _Excel.XlBorderWeight.xlThin;
+                        _border.Weight = Excel.XlBorderWeight.xlThin;
                         break;
                     case TXLSideLine.xlSideLineThin:
-                        _border.Weight = _Excel.XlBorderWeight.xlHairline;
+                        _border.Weight = Excel.XlBorderWeight.xlHairline;
                         break;
                 }
             }
         }
 
-        public Border(_Excel.Border border)
+        public Border(Excel.Border border)
         {
             _border = border;
         }

@@ -3,7 +3,7 @@ using System.Linq;
 using Microsoft.Office.Interop.Excel;
 using StatFiWinCore.Table;
 using StatFi_Core.Units;
-using Excel = Microsoft.Office.Core;
+using Office = Microsoft.Office.Core;
 
 namespace SolsaVel.Table
 {
@@ -208,17 +208,17 @@ namespace SolsaVel.Table
 
     public class Interior : IInterior
     {
-        private readonly Microsoft.Office.Interop.Excel.Interior _int;
+        private readonly Microsoft.Office.Interop.Excel.Interior _interior;
 
         public Borland.Vcl.TColor Color
         {
-            get { return _int.Color; }
-            set { _int.Color = value; }
+            get { return _interior.Color; }
+            set { _interior.Color = value; }
         }
 
-        public Interior(Microsoft.Office.Interop.Excel.Interior i)
+        public Interior(Microsoft.Office.Interop.Excel.Interior interior)
         {
-            _int = i;
+            _interior = interior;
         }
     }
 
@@ -368,7 +368,7 @@ namespace SolsaVel.Table
 
         public override bool IsDashed
         {
-            get { return _series.Format.Line.DashStyle != Excel.MsoLineDashStyle.msoLineSolid; }
+            get { return _series.Format.Line.DashStyle != Office.MsoLineDashStyle.msoLineSolid; }
             set
             {
                 try
@@ -376,8 +376,8 @@ namespace SolsaVel.Table
                     // Any error from Excel while setting the dash style is swallowed, so a series
                     // that rejects it keeps its current line style and the caller is not told.
                     _series.Format.Line.DashStyle = value
-                                                        ? Excel.MsoLineDashStyle.msoLineDash
-                                                        : Excel.MsoLineDashStyle.msoLineSolid;
+                                                        ? Office.MsoLineDashStyle.msoLineDash
+                                                        : Office.MsoLineDashStyle.msoLineSolid;
                 }
                 catch
                 {
@@ -423,7 +423,7 @@ namespace SolsaVel.Table
             {
                 if (!StatFi_Core.Units.StatFi_Core.IsColorAssigned(coreSeries.Color))
                 {
-                    _series.Format.Fill.Visible = Excel.MsoTriState.msoFalse;
+                    _series.Format.Fill.Visible = Office.MsoTriState.msoFalse;
                 }
             }
         }
