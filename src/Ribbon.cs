@@ -121,7 +121,7 @@ namespace SolsaVel
                 {
                   // Menus without their own icon are not added themselves; only their submenu
                   // children are placed on the ribbon.
-                  foreach (var item in (object[])extraMenu.Items)
+                  foreach (var item in extraMenu.Items)
                   {
                     if (item is Menu)
                       AddRibbonControl(item as Menu);
@@ -203,8 +203,7 @@ namespace SolsaVel
                 && menu.LicenseDisabled == StatPlusApp.appVerSKU.ToString().ToLower())
                 return;
 
-            RibbonControl ribbonElement = (RibbonControl)menu.Element.Element;
-            AddRibbonControl(ribbonElement, menu.IconName, isNewGroup, menu);
+            AddRibbonControl((RibbonControl)menu.Element.Element, menu.IconName, isNewGroup, menu);
         }
 
         private void AddRibbonControl(RibbonControl control, string iconName, bool isNewGroup, UIElement menu)

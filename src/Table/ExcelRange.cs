@@ -286,7 +286,7 @@ namespace SolsaVel.Table
         {
             // Stops at the first null item so enumeration ends cleanly; each cell is wrapped on
             // its own.
-            return Range.Cast<Microsoft.Office.Interop.Excel.Range>().TakeWhile(o => o != null).Select(o => new ExcelRange(o)).Cast<IRange>().GetEnumerator();
+            return Range.Cast<Microsoft.Office.Interop.Excel.Range>().TakeWhile(o => o != null).Select(o => new ExcelRange(o)).GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()

@@ -319,12 +319,12 @@ namespace SolsaVel.Table
             // The value must be an ExcelRange; any other IRange throws InvalidCastException here.
             // The underlying Excel range is bound, so the series follows the cells rather than
             // holding a copy of the values.
-            set { _series.Values = ((ExcelRange) (object) value).Range; }
+            set { _series.Values = ((ExcelRange) value).Range; }
         }
 
         public override IRange XValuesRange
         {
-            set { _series.XValues = ((ExcelRange) (object) value).Range; }
+            set { _series.XValues = ((ExcelRange) value).Range; }
         }
 
         public override void SetSeriesType(StatFiWinCore.StatFiCoreSeriesClassExtended type)

@@ -58,7 +58,7 @@ namespace SolsaVel.Table
         TakeWhile(o => o != null).
         Select(o => new ExcelWorksheet(o));
 
-      return items.Cast<Worksheet>().GetEnumerator();
+      return items.GetEnumerator();
     }
 
     IEnumerator IEnumerable.GetEnumerator()
