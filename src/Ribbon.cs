@@ -50,7 +50,7 @@ namespace SolsaVel
             // the newest entry first.
             var list = new List<RecentData>(RecentDataStorage.Instance.RecentList);
             list.Reverse();
-            var tmpList = isFavorite.Value ? RecentDataStorage.Instance.FavoritesList : list;
+            var entries = isFavorite.Value ? RecentDataStorage.Instance.FavoritesList : list;
             RibbonMainTab.RecentUpdateCounter += isFavorite.Value ? 1 : 0;
 
             // Menus are rebuilt from scratch on each update, so old buttons and their click
@@ -70,7 +70,7 @@ namespace SolsaVel
                 ribbonMenu.Items.Add(Factory.CreateRibbonSeparator());
             }
            
-            foreach (var item in tmpList)
+            foreach (var item in entries)
             {
                 // Favourites pass their own name for the label; recent items pass an empty name.
                 string itemName = RecentDataHelper.getMenuItemName(isFavorite.Value ? item.Name : "", item);
@@ -83,7 +83,7 @@ namespace SolsaVel
             }
 
             // A disabled placeholder keeps an empty menu from opening with no items.
-            if (tmpList.Count == 0)
+            if (entries.Count == 0)
             {
                 RibbonButton menuItem = Factory.CreateRibbonButton();                
                 menuItem.Label = StatFiWinCore.UIReader.LocalizationHelper.__("ui.datainput.recent.empty");
