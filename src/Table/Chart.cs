@@ -85,10 +85,11 @@ namespace SolsaVel.Table
             {
                 return axis;
             }
-            // Any type other than Category and Series is the value axis, any group other than
-            // Primary the secondary one.
-            var xlAxisType = type == AxisType.Category ? Microsoft.Office.Interop.Excel.XlAxisType.xlCategory : type == AxisType.Series ? Microsoft.Office.Interop.Excel.XlAxisType.xlSeriesAxis : Microsoft.Office.Interop.Excel.XlAxisType.xlValue;
-            var xlAxisGroup = group == AxisGroup.Primary ? Microsoft.Office.Interop.Excel.XlAxisGroup.xlPrimary : Microsoft.Office.Interop.Excel.XlAxisGroup.xlSecondary;
+            // Any type other than Category and Series is the value axis.
+            var xlAxisType = type == AxisType.Category ? Microsoft.Office.Interop.Excel.XlAxisType.xlCategory
+                : type == AxisType.Series ? Microsoft.Office.Interop.Excel.XlAxisType.xlSeriesAxis
+                : Microsoft.Office.Interop.Excel.XlAxisType.xlValue;
+            var xlAxisGroup = Helper.GetGroup(group);
             // The axis must be switched on before Axes() is called, otherwise Excel may have no
             // axis object to return for this type and group.
             _chart.Chart.HasAxis[xlAxisType, xlAxisGroup] = true;
